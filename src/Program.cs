@@ -27,12 +27,12 @@ namespace DelApps
 			Boolean AConfirm = false;
 			try
             {
-				ALaunchPath = Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\SELVILINApplicationManager\\"+AKey+"\\Items\\"+APos, "LaunchPath", "").ToString();
+				ALaunchPath = Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\SELVILINApplicationManager\\"+AKey+"\\Items\\"+APos, "LaunchPath", null).ToString();
 			}
 			catch
             {
-				// Registry.GetValue returns null when the slot's key does not exist, so ToString
-				// throws and the slot is reset without asking.
+				// With a null default, Registry.GetValue returns null when the slot's key or its
+				// LaunchPath does not exist, so ToString throws and the slot is reset without asking.
 				AConfirm = true;
 			}
 			if((ALaunchPath.Length > 0) && (System.Windows.Forms.MessageBox.Show("Вы действительно хотите очистить назначенную акцию на элемент?", "Очистка акции элемента", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes))
