@@ -57,6 +57,7 @@ namespace DelApps
 				AReg.SetValue("LaunchParms", "");
 				AReg.SetValue("Image", "_empty");
 				AReg.Flush();
+				AReg.Close();
 			}
 		}
 	}
